@@ -26,7 +26,7 @@ internal sealed class _SmallBasicProgram
 		Microsoft.SmallBasic.Library.GraphicsWindow.MouseMove += new Microsoft.SmallBasic.Library.SmallBasicCallback(onmousemove);
 		button1 = Microsoft.SmallBasic.Library.Controls.AddButton((Microsoft.SmallBasic.Library.Primitive)"Rectangle", (Microsoft.SmallBasic.Library.Primitive)50, (Microsoft.SmallBasic.Library.Primitive)50);
 		Microsoft.SmallBasic.Library.Controls.ButtonClicked += new Microsoft.SmallBasic.Library.SmallBasicCallback(clicked);
-		image = (Microsoft.SmallBasic.Library.Primitive)"C:\\Users\\artist\\OneDrive - Example School\\Pictures\\Colours2.PNG";
+		image = (Microsoft.SmallBasic.Library.Primitive)"Colours2.PNG";
 		// The palette sits at y=700, so it is visible only when the desktop is taller than 700
 		// pixels.
 		Microsoft.SmallBasic.Library.GraphicsWindow.DrawImage(image, (Microsoft.SmallBasic.Library.Primitive)0, (Microsoft.SmallBasic.Library.Primitive)700);
@@ -66,24 +66,21 @@ internal sealed class _SmallBasicProgram
 		{
 			// This refills the swatch with the brush colour from the last release.
 			Microsoft.SmallBasic.Library.GraphicsWindow.FillRectangle((Microsoft.SmallBasic.Library.Primitive)800, (Microsoft.SmallBasic.Library.Primitive)100, (Microsoft.SmallBasic.Library.Primitive)50, (Microsoft.SmallBasic.Library.Primitive)50);
-			// The line ends at mup_x/mup_y, which onmousemove overwrites on every move, so it ends
-			// at the last moved-to point rather than the last release point.
+			// The line ends at mup_x/mup_y, the last release point.
 			Microsoft.SmallBasic.Library.GraphicsWindow.DrawLine(x, y, mup_x, mup_y);
 		}
 	}
 
 	internal static void onmousemove()
 	{
-		x = Microsoft.SmallBasic.Library.GraphicsWindow.MouseX;
-		y = Microsoft.SmallBasic.Library.GraphicsWindow.MouseY;
 		if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Mouse.IsLeftButtonDown))
 		{
 			// This draws from the previous pointer position to the current one.
-			Microsoft.SmallBasic.Library.GraphicsWindow.DrawLine(mup_x, mup_y, x, y);
+			Microsoft.SmallBasic.Library.GraphicsWindow.DrawLine(x, y, Microsoft.SmallBasic.Library.GraphicsWindow.MouseX, Microsoft.SmallBasic.Library.GraphicsWindow.MouseY);
 		}
 		// This must come after the draw; storing the current point first would make every segment
 		// zero-length.
-		mup_x = x;
-		mup_y = y;
+		x = Microsoft.SmallBasic.Library.GraphicsWindow.MouseX;
+		y = Microsoft.SmallBasic.Library.GraphicsWindow.MouseY;
 	}
 }
